@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Boundary : MonoBehaviour
+{
+    void Start()
+    {
+       Destroy(gameObject,2f); 
+    }
+}
