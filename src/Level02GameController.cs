@@ -105,6 +105,8 @@ public class Level02GameController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        currentScoreForOtherScripts = currentScore;
+
         if (amountOfEnemies <= 0 && gameOver == false && wand.hpPlayer>0&&newSpawnBool==false)
         {
             SpawnNewEnemy();
