@@ -97,6 +97,10 @@ public class Level05GameController : MonoBehaviour
         highscoreTab.SetActive(false);
 
         StartCoroutine(SpawnBounceObject());
+
+        MobileAds.Initialize(appID);
+
+        RequestAd();
     }
 
     void Update ()
