@@ -85,6 +85,7 @@ namespace UnityEngine
                 Time.deltaTime = Time.fixedDeltaTime;
                 FixedStep();
             }
+            DestroyDue();
             Time.deltaTime = scaled;
 
             foreach (Behaviour behaviour in Behaviours())
@@ -120,11 +121,7 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (var due in doomed.Where(d => d.time <= now + 1e-6).ToArray())
-            {
-                doomed.Remove(due);
-                Remove(due.target);
-            }
+            DestroyDue();
             if (sceneToLoad != null)
             {
                 string scene = sceneToLoad;
@@ -137,6 +134,19 @@ namespace UnityEngine
                 SceneManagement.SceneManager.Loaded(scene);
             }
             Input.Clear();
+        }
+
+        /// <summary>
+        /// Carries out the Destroys that are due: after the physics step, where the host hands
+        /// over contacts, and at the end of the frame.
+        /// </summary>
+        private static void DestroyDue()
+        {
+            foreach (var due in doomed.Where(d => d.time <= now + 1e-6).ToArray())
+            {
+                doomed.Remove(due);
+                Remove(due.target);
+            }
         }
 
         private static void FixedStep()
