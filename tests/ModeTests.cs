@@ -4,7 +4,7 @@ using Xunit;
 
 public class ModeTests : SceneTest
 {
-    private static Level02GameController Wave()
+    public static Level02GameController Wave()
     {
         Scenes.Make("WaveText", "WaveText", false, typeof(Animator));
         WandController wand = Scenes.Wand();
@@ -16,7 +16,7 @@ public class ModeTests : SceneTest
         return controller;
     }
 
-    private static Level03GameController Fall()
+    public static Level03GameController Fall()
     {
         WandController wand = Scenes.Wand();
         Level03GameController controller = Scenes.Controller<Level03GameController>(wand);
