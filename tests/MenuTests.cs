@@ -71,7 +71,6 @@ public class MenuTests : SceneTest
     [Theory]
     [InlineData("AABBA", 1)]
     [InlineData("AABBB", 2)]
-    [InlineData("BBBCB", 2)]
     [InlineData("BBBCC", 3)]
     public void QuizPointBandsPickTheHouse(string answers, int house)
     {

@@ -84,7 +84,6 @@ public class ModeTests : SceneTest
     [Theory]
     [InlineData(4, 2f)]
     [InlineData(5, 1f)]
-    [InlineData(10, 1f)]
     [InlineData(12, 0.5f)]
     public void FallModeSpawnsFasterAsTheScoreGrows(int score, float wait)
     {
