@@ -90,7 +90,7 @@ namespace UnityEngine
 
             foreach (Behaviour behaviour in Behaviours())
             {
-                if (!behaviour.started && behaviour.enabled && behaviour.gameObject.live)
+                if (!behaviour.started && behaviour.running)
                 {
                     behaviour.started = true;
                     Call(behaviour, "Start");
@@ -98,7 +98,7 @@ namespace UnityEngine
             }
             foreach (Behaviour behaviour in Behaviours())
             {
-                if (behaviour.started && behaviour.enabled && behaviour.gameObject.live)
+                if (behaviour.started && behaviour.running)
                 {
                     Call(behaviour, "Update");
                 }
@@ -157,7 +157,7 @@ namespace UnityEngine
             }
             foreach (Behaviour behaviour in Behaviours())
             {
-                if (behaviour.started && behaviour.enabled && behaviour.gameObject.live)
+                if (behaviour.started && behaviour.running)
                 {
                     Call(behaviour, "FixedUpdate");
                 }

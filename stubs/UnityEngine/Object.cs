@@ -223,6 +223,11 @@ namespace UnityEngine
 
         internal bool started;
 
+        internal bool running
+        {
+            get { return isEnabled && gameObject.live; }
+        }
+
         public bool enabled
         {
             get { return isEnabled; }
