@@ -74,6 +74,7 @@ public class Level02GameController : MonoBehaviour
         GameObject player = GameObject.FindWithTag("Player");
         wandController = player.GetComponent<WandController>();
         currentScore = 0;
+        currentScoreForOtherScripts = currentScore;
 
         waveIntValue = 1;
         gameOver = false;

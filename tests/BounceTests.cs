@@ -118,6 +118,7 @@ public class BounceTests : SceneTest
 
         Host.Reset("Wave01");
         Level02GameController level02 = ModeTests.Wave();
+        Host.Frame();
         Level02PlayerController player02 = Bouncer<Level02PlayerController>(level02);
         Host.Frame();
         BounceThenCrash(player02, level02);

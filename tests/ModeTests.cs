@@ -12,7 +12,6 @@ public class ModeTests : SceneTest
         Level02GameController controller = Scenes.Controller<Level02GameController>(wand);
         controller.spawnEnemy = new[] { Scenes.Enemy<EnemyWave>(1, true).gameObject };
         controller.spawnPointsEnemy = new[] { new GameObject("SpawnPoint") };
-        Host.Frame();
         return controller;
     }
 
@@ -39,6 +38,7 @@ public class ModeTests : SceneTest
     {
         Host.Reset("Wave01");
         Level02GameController controller = Wave();
+        Host.Frame();
         controller.wand.hpPlayer = 2;
         BattleTests.KillAll();
         Assert.Equal("Wave 2", controller.scoreText.text);
@@ -99,7 +99,7 @@ public class ModeTests : SceneTest
     public void FallingEnemiesSpeedUpWithTheWaveScore()
     {
         Host.Reset("Wave01");
-        Wave();
+        Level02GameController controller = Wave();
         GameObject prefab = Scenes.Make("Falling", "Untagged", true, typeof(Rigidbody), typeof(Collider));
         EnemyLevel02 falling = prefab.AddComponent<EnemyLevel02>();
         falling.fallingSpeed = 4f;
@@ -125,6 +125,15 @@ public class ModeTests : SceneTest
         Assert.True(slow == null && fast == null);
         Assert.Equal(1, Host.Objects.Count(o => o.name == "FallEffect(Clone)"));
         Assert.Equal(1, Host.Objects.Count(o => o.name == "FallAudio(Clone)"));
+
+        controller.wand.hpPlayer = 0;
+        Host.Frame();
+        controller.RestartGame();
+        Host.Frame();
+        Wave();
+        GameObject placed = Object.Instantiate(prefab, Vector3.zero, turned);
+        Host.Frame();
+        Assert.Equal(-4f, placed.GetComponent<Rigidbody>().velocity.y, 3);
     }
 
     [Fact]
