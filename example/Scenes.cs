@@ -59,10 +59,16 @@ public static class Scenes
         return spell;
     }
 
-    /// <summary>The Menu scene.</summary>
+    /// <summary>The Menu scene, with the pages that only its Start or buttons show held hidden.</summary>
     public static MenuScript Menu()
     {
-        return Wire(Make("Menu", "Untagged", false).AddComponent<MenuScript>());
+        MenuScript menu = Wire(Make("Menu", "Untagged", false).AddComponent<MenuScript>());
+        foreach (GameObject page in new[] { menu.houseSortingTab, menu.houseQuestion01, menu.houseQuestion02, menu.houseQuestion03, menu.houseQuestion04,
+            menu.houseQuestion05, menu.houseResults, menu.unlockModeObject, menu.selectWaveLevelTab, menu.selectFallLevelTab, menu.selectHighscoreObject })
+        {
+            page.SetActive(false);
+        }
+        return menu;
     }
 
     /// <summary>The camera, the swipe reader and the player's wand with its shield.</summary>

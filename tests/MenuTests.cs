@@ -37,12 +37,14 @@ public class MenuTests : SceneTest
         Assert.Equal(100, PlayerPrefs.GetInt("NextLevelXpPlayer"));
         Assert.Equal(1, PlayerPrefs.GetInt("UnlockNumber"));
         Assert.True(menu.houseSortingTab.activeSelf && menu.houseQuestion01.activeSelf);
-        Assert.False(menu.startMenuObject.activeSelf);
+        Assert.False(menu.startMenuObject.activeSelf || menu.houseQuestion02.activeSelf);
         PlayerPrefs.SetInt("IsSorted", 1);
         PlayerPrefs.SetInt("CurrentXpPlayer", 50);
         PlayerPrefs.SetInt("NextLevelXpPlayer", 400);
         PlayerPrefs.SetInt("UnlockModeSelected", 1);
-        Assert.True(Menu().startMenuObject.activeSelf);
+        menu = Menu();
+        Assert.True(menu.startMenuObject.activeSelf);
+        Assert.False(menu.houseSortingTab.activeSelf || menu.houseQuestion01.activeSelf);
         Assert.Equal(400, PlayerPrefs.GetInt("NextLevelXpPlayer"));
         Assert.Equal(0, PlayerPrefs.GetInt("UnlockModeSelected"));
     }
