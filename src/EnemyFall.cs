@@ -114,7 +114,8 @@ public class EnemyFall : MonoBehaviour
             anim.SetTrigger("EnemyDamage");
             Instantiate(stunHitAudio, transform.position, transform.rotation);
             Instantiate(stunHitEffect, transform.position, transform.rotation);
-            StartCoroutine(StartStun());
+            StopCoroutine("StartStun");
+            StartCoroutine("StartStun");
         }
 
         if (other.CompareTag("GameOverWall"))

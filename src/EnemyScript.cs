@@ -155,9 +155,10 @@ public class EnemyScript : MonoBehaviour
                     anim.SetTrigger("EnemyDamage");
                     Instantiate(hitStunAudio, transform.position, transform.rotation);
                     Instantiate(stunHitEffect, transform.position, transform.rotation);
-                    // Each stun hit starts its own coroutine. Any of them finishing clears
-                    // moveBool.
-                    StartCoroutine(StartStun());
+                    // Each stun hit restarts the stun, so moveBool clears stunWait after the
+                    // last one.
+                    StopCoroutine("StartStun");
+                    StartCoroutine("StartStun");
                 }
         }
         

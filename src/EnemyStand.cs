@@ -108,7 +108,8 @@ public class EnemyStand : MonoBehaviour
             anim.SetTrigger("EnemyDamage");
             Instantiate(hitStunAudio, transform.position, transform.rotation);
             Instantiate(stunHitEffect, transform.position, transform.rotation);
-            StartCoroutine(StartStun());
+            StopCoroutine("StartStun");
+            StartCoroutine("StartStun");
         }
     }
 

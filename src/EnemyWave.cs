@@ -108,7 +108,8 @@ public class EnemyWave : MonoBehaviour
             anim.SetTrigger("EnemyDamage");
             Instantiate(stunHitAudio, transform.position, transform.rotation);
             Instantiate(stunHitEffect, transform.position, transform.rotation);
-            StartCoroutine(StartStun());
+            StopCoroutine("StartStun");
+            StartCoroutine("StartStun");
         }
     }
 

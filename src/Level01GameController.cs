@@ -151,6 +151,10 @@ public class Level01GameController : MonoBehaviour
     }
     public void GameOver()
     {
+        if (gameOver)
+        {
+            return;
+        }
         ShowFullAd();
         gameOver = true;
 
@@ -200,7 +204,7 @@ public class Level01GameController : MonoBehaviour
 
         currentXpPlayer = PlayerPrefs.GetInt("CurrentXpPlayer");
 
-        if (currentXpPlayer > nextLevelXpPlayer)
+        while (currentXpPlayer > nextLevelXpPlayer)
         {
             PlayerPrefs.SetInt("CurrentLevelPlayer", currentLevelPlayer + 1);
             currentLevelPlayer = PlayerPrefs.GetInt("CurrentLevelPlayer");
@@ -347,6 +351,14 @@ public class Level01GameController : MonoBehaviour
                 nextLevelString = "Level12";
                 break;
 
+            default:
+                int nextLevelNumber = int.Parse(currentSceneLevel.Substring(5)) + 1;
+                if (modeSelected == 1)
+                {
+                    PlayerPrefs.SetInt("UnlockNumber", nextLevelNumber);
+                }
+                nextLevelString = "Level" + nextLevelNumber.ToString("00");
+                break;
         }
         SceneManager.LoadScene(nextLevelString);
     }

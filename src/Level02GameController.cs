@@ -154,6 +154,10 @@ public class Level02GameController : MonoBehaviour
 
     public void GameOver()
     {
+        if (gameOver)
+        {
+            return;
+        }
         ShowFullAd();
         gameOver = true;
 
@@ -185,7 +189,7 @@ public class Level02GameController : MonoBehaviour
 
         currentXpPlayer = PlayerPrefs.GetInt("CurrentXpPlayer");
 
-        if (currentXpPlayer > nextLevelXpPlayer)
+        while (currentXpPlayer > nextLevelXpPlayer)
         {
             PlayerPrefs.SetInt("CurrentLevelPlayer", currentLevelPlayer + 1);
             currentLevelPlayer = PlayerPrefs.GetInt("CurrentLevelPlayer");

@@ -90,7 +90,7 @@ public class Level02PlayerController : MonoBehaviour
                 noticeTimeCubeText.text = timeBetweenColorChanging.ToString("F0");
             }
 
-            if (timeBetweenColorChanging >= 2 && timeBetweenColorChanging <= 2.05)
+            if (timeBetweenColorChanging <= 2 && timeBetweenColorChanging + Time.deltaTime > 2)
             {
                 playSoundBool = true;
             }
@@ -149,6 +149,10 @@ public class Level02PlayerController : MonoBehaviour
                 // Change color of object
                 rb.velocity = transform.up * speedFalling;
                 timeBetweenColorChanging = startTimeBetweenChangeColor;
+                if (startTimeBetweenChangeColor > minDecreaseOverTime)
+                {
+                    startTimeBetweenChangeColor -= decreaseOverTime;
+                }
                 changeColorCountSound.Stop();
                 Instantiate(playerExplosion, other.transform.position, other.transform.rotation);
                 bumpSource.Play();

@@ -114,7 +114,7 @@ public class Level03GameController : MonoBehaviour
             {
                 spawnWait = 1f;
             }
-            else if (currentScore > 11)
+            else if (currentScore > 10)
             {
                 spawnWait = 0.5f;
             }
@@ -151,6 +151,10 @@ public class Level03GameController : MonoBehaviour
 
     public void GameOver()
     {
+        if (gameOver)
+        {
+            return;
+        }
 
         ShowFullAd();
 
@@ -182,7 +186,7 @@ public class Level03GameController : MonoBehaviour
         totalMoneyText.text = PlayerPrefs.GetInt("CurrentMoneyPlayer").ToString();
         currentXpPlayer = PlayerPrefs.GetInt("CurrentXpPlayer");
 
-        if (currentXpPlayer > nextLevelXpPlayer)
+        while (currentXpPlayer > nextLevelXpPlayer)
         {
             PlayerPrefs.SetInt("CurrentLevelPlayer", currentLevelPlayer + 1);
             currentLevelPlayer = PlayerPrefs.GetInt("CurrentLevelPlayer");

@@ -110,7 +110,7 @@ public class Level03PlayerControlle : MonoBehaviour                 // This clas
             }
 
             //play sound
-            if (timeBetweenColorChanging >= 2d && timeBetweenColorChanging <= 2.05)
+            if (timeBetweenColorChanging <= 2d && timeBetweenColorChanging + Time.deltaTime > 2d)
             {
                 playSoundBool = true;
             }
@@ -201,6 +201,10 @@ public class Level03PlayerControlle : MonoBehaviour                 // This clas
             {
                 rb.velocity = transform.up * speedFalling;
                 timeBetweenColorChanging = startTimeBetweenChangeColor;
+                if (startTimeBetweenChangeColor > minDecreaseOverTime)
+                {
+                    startTimeBetweenChangeColor -= decreaseOverTime;
+                }
                 changeColorCountSound.Stop();
 
                 Instantiate(playerExplosion, other.transform.position, other.transform.rotation);

@@ -108,7 +108,7 @@ public class Level03PlayerControllerRight : MonoBehaviour                 // Thi
             }
 
             //play sound
-            if (timeBetweenColorChanging >= 2d && timeBetweenColorChanging <= 2.05)
+            if (timeBetweenColorChanging <= 2d && timeBetweenColorChanging + Time.deltaTime > 2d)
             {
                 playSoundBool = true;
             }
@@ -169,6 +169,10 @@ public class Level03PlayerControllerRight : MonoBehaviour                 // Thi
             {
                 rb.velocity = transform.up * speedFalling;
                 timeBetweenColorChanging = startTimeBetweenChangeColor;
+                if (startTimeBetweenChangeColor > minDecreaseOverTime)
+                {
+                    startTimeBetweenChangeColor -= decreaseOverTime;
+                }
                 changeColorCountSound.Stop();
 
                 Instantiate(playerExplosion, other.transform.position, other.transform.rotation);

@@ -152,6 +152,10 @@ public class Level04GameController : MonoBehaviour
 
     public void GameOver()
     {
+        if (gameOver)
+        {
+            return;
+        }
         //AdMob
         ShowFullAd();
 
@@ -204,7 +208,7 @@ public class Level04GameController : MonoBehaviour
         totalMoneyText.text = PlayerPrefs.GetInt("CurrentMoneyPlayer").ToString();
         currentXpPlayer = PlayerPrefs.GetInt("CurrentXpPlayer");
 
-        if (currentXpPlayer > nextLevelXpPlayer)
+        while (currentXpPlayer > nextLevelXpPlayer)
         {
             PlayerPrefs.SetInt("CurrentLevelPlayer", currentLevelPlayer + 1);
             currentLevelPlayer = PlayerPrefs.GetInt("CurrentLevelPlayer");
@@ -304,6 +308,10 @@ public class Level04GameController : MonoBehaviour
         else if (currentSceneLevel == "Stand11")
         {
             nextScene = "Stand12";
+        }
+        else
+        {
+            nextScene = "Stand" + (int.Parse(currentSceneLevel.Substring(5)) + 1).ToString("00");
         }
         SceneManager.LoadScene(nextScene);
     }

@@ -155,7 +155,7 @@ public class Level05GameController : MonoBehaviour
 
         currentXpPlayer = PlayerPrefs.GetInt("CurrentXpPlayer");
 
-        if (currentXpPlayer > nextLevelXpPlayer)
+        while (currentXpPlayer > nextLevelXpPlayer)
         {
             PlayerPrefs.SetInt("CurrentLevelPlayer", currentLevelPlayer + 1);
 

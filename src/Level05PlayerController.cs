@@ -91,7 +91,7 @@ public class Level05PlayerController : MonoBehaviour
                 noticeTimeCubeText.text = timeBetweenColorChanging.ToString("F0");
             }
 
-            if (timeBetweenColorChanging >= 2 && timeBetweenColorChanging <= 2.05)
+            if (timeBetweenColorChanging <= 2 && timeBetweenColorChanging + Time.deltaTime > 2)
             {
                 playSoundBool = true;
             }
@@ -112,7 +112,7 @@ public class Level05PlayerController : MonoBehaviour
             rb.velocity = -transform.up * speedFalling;
         }
 
-        if (Input.touchCount > 0)
+        if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
         {
             Touch touch = Input.GetTouch(0);
 
@@ -159,6 +159,11 @@ public class Level05PlayerController : MonoBehaviour
                 rb.velocity = transform.up * speedFalling;
 
                 timeBetweenColorChanging = startTimeBetweenChangeColor;
+
+                if (startTimeBetweenChangeColor > minDecreaseOverTime)
+                {
+                    startTimeBetweenChangeColor -= decreaseOverTime;
+                }
 
                 changeColorCountSound.Stop();
 

@@ -203,7 +203,8 @@ public class WandController : MonoBehaviour
         // A stun hit also costs one point and starts PlayerStun, which runs its own longer shake.
         if (other.CompareTag("EnemyStunSpell"))
         {
-            StartCoroutine(PlayerStun());
+            StopCoroutine("PlayerStun");
+            StartCoroutine("PlayerStun");
             GameObject hitInstanceStun = Instantiate(hitEffectStun, wandTopPosition.transform.position, Quaternion.identity);
             GameObject hearthInstance = Instantiate(hearthEffect, wandTopPosition.transform.position, Quaternion.identity);
 

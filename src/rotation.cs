@@ -10,7 +10,7 @@ public class rotation : MonoBehaviour
 	public float yRotation;
 	public float zRotation;
 	
-	private void Start()
+	private void OnEnable()
 	{
 		// Runs about 60 times a second. Each call adds the full x/y/z values, so the speed is in
 		// degrees per tick and does not depend on frame rate.
@@ -26,6 +26,7 @@ public class rotation : MonoBehaviour
 	
 	public void clickOn()
 	{
+		CancelInvoke();
 		InvokeRepeating("rotate",0.0f,0.0167f);
 	}
 

@@ -86,6 +86,12 @@ public class BattleTests : SceneTest
         controller.LoadNextLevel();
         Assert.Equal("Level04", Loaded());
         Assert.Equal(4, PlayerPrefs.GetInt("UnlockNumber"));
+        Host.Reset("Level12");
+        controller = Battle(1);
+        KillAll();
+        controller.LoadNextLevel();
+        Assert.Equal("Level13", Loaded());
+        Assert.Equal(13, PlayerPrefs.GetInt("UnlockNumber"));
         Battle(1).ReturnToHome();
         Assert.Equal("Menu", Loaded());
     }
@@ -198,6 +204,12 @@ public class BattleTests : SceneTest
         Assert.Equal(0, PlayerPrefs.GetInt("LevelScoreStandMode"));
         controller.RestartGame();
         Assert.Equal("Stand05", Loaded());
+        Host.Reset("Stand12");
+        controller = Scenes.Battle<Level04GameController, EnemyStand>(1, 1);
+        Host.Frame();
+        KillAll();
+        controller.LoadNextLevel();
+        Assert.Equal("Stand13", Loaded());
     }
 
     [Fact]

@@ -146,6 +146,16 @@ public class BounceTests : SceneTest
         Host.Frame();
         Assert.Equal("2", level04.scoreText.text);
         BounceThenCrash(player04, level04);
+
+        Host.Reset("Stand02");
+        level04 = Scenes.Battle<Level04GameController, EnemyStand>(1, 1);
+        player04 = Bouncer<Level04PlayerController>(level04);
+        Host.Frame();
+        BattleTests.KillAll();
+        Assert.Equal(1, PlayerPrefs.GetInt("LevelScoreStandMode"));
+        Host.Contact(player04.gameObject, Scenes.Make("Border", "Border", false, typeof(Collider)));
+        Host.Frame();
+        Assert.Equal(1, PlayerPrefs.GetInt("LevelScoreStandMode"));
     }
 
     [Fact]

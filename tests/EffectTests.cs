@@ -58,6 +58,11 @@ public class EffectTests : SceneTest
         spinner.clickOn();
         Host.Run(0.2f);
         Assert.True(spinner.transform.localEulerAngles.z > turned);
+        spinner.gameObject.SetActive(false);
+        spinner.gameObject.SetActive(true);
+        turned = spinner.transform.localEulerAngles.z;
+        Host.Run(0.2f);
+        Assert.True(spinner.transform.localEulerAngles.z > turned);
     }
 
     [Fact]

@@ -249,6 +249,7 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal IEnumerator routine;
+        internal string methodName;
         internal int resumeFrame;
         internal double resumeTime;
     }
@@ -268,7 +269,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((IEnumerator)Host.Call(this, methodName));
+            Coroutine coroutine = StartCoroutine((IEnumerator)Host.Call(this, methodName));
+            coroutine.methodName = methodName;
+            return coroutine;
+        }
+
+        /// <summary>Stops the coroutines that StartCoroutine was given this method name for.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            coroutines.RemoveAll(c => c.methodName == methodName);
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
