@@ -19,29 +19,29 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour
 {
     public float effectDuration = 2.5f;
 
-    private float d;
+    private float timeLeft;
 
 	private void OnEnable()
 	{
 		// The countdown restarts on every enable, so an effect that is deactivated and reused runs
 		// for the full duration again.
-		d = effectDuration;
+		timeLeft = effectDuration;
 	}
 	
     private void Update()
     {
-        if (d > 0f)
+        if (timeLeft > 0f)
         {
-            d -= Time.deltaTime;
-            if (d <= 0f)
+            timeLeft -= Time.deltaTime;
+            if (timeLeft <= 0f)
             {
                 // Stop(true) also stops child systems; particles already emitted live out their
                 // lifetime.
                 base.GetComponent<ParticleSystem>().Stop(true);
-                CFX_Demo_Translate cFX_Demo_Translate = base.gameObject.GetComponent<CFX_Demo_Translate>();
-                if (cFX_Demo_Translate != null)
+                CFX_Demo_Translate translate = base.gameObject.GetComponent<CFX_Demo_Translate>();
+                if (translate != null)
                 {
-                    cFX_Demo_Translate.enabled = false;
+                    translate.enabled = false;
                 }
             }
         }

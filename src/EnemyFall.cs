@@ -48,16 +48,16 @@ public class EnemyFall : MonoBehaviour
         rb = GetComponent<Rigidbody>();
         anim = GetComponent<Animator>();
 
-        var gameControllerObject = GameObject.FindWithTag("Player");
-        wandController = gameControllerObject.GetComponent<WandController>();
+        var playerObject = GameObject.FindWithTag("Player");
+        wandController = playerObject.GetComponent<WandController>();
 
         moveBool = false;
         attackTimeBetween = timeBetweenBullets;
 
-        GameObject gameControllerObj = GameObject.FindWithTag("GameController");
-        if (gameControllerObj != null)
+        GameObject gameControllerObject = GameObject.FindWithTag("GameController");
+        if (gameControllerObject != null)
         {
-            gameController = gameControllerObj.GetComponent<Level03GameController>();
+            gameController = gameControllerObject.GetComponent<Level03GameController>();
         }
 
         if (gameController == null) { Debug.Log("Cannot find 'GameController' script"); }
@@ -145,23 +145,23 @@ public class EnemyFall : MonoBehaviour
             timer = 0f;
             anim.SetTrigger("EnemyAttack");
 
-            var choice = Random.Range(0, 3);
+            var spellIndexEnemy = Random.Range(0, 3);
 
-            if (choice == 0)
+            if (spellIndexEnemy == 0)
             {
                 Instantiate(launchObject, wandTopPosition.transform.position, Quaternion.identity);
                 Instantiate(shootEffectEnemy, wandTopPosition.transform.position, wandTopPosition.transform.rotation);
                 timeBetweenBullets = attackTimeBetween;
                 attackSpellAudio[0].Play();
             }
-            else if (choice == 1)
+            else if (spellIndexEnemy == 1)
             {
                 Instantiate(launchStunObject, wandTopPosition.transform.position, Quaternion.identity);
                 Instantiate(shootEffectEnemyStun, wandTopPosition.transform.position, wandTopPosition.transform.rotation);
                 timeBetweenBullets = attackTimeBetween * 1.25f;
                 attackSpellAudio[1].Play();
             }
-            else if (choice == 2 && !shieldBool)
+            else if (spellIndexEnemy == 2 && !shieldBool)
             {
                 StartCoroutine(StartShield());
                 timeBetweenBullets = attackTimeBetween * 1.5f;

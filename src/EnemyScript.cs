@@ -188,8 +188,8 @@ public class EnemyScript : MonoBehaviour
 
             // The integer Range excludes 3, so attack, stun and shield each have a one-in-three
             // chance.
-            int random = UnityEngine.Random.Range(0, 3);
-            if (random == 0)
+            int spellIndexEnemy = UnityEngine.Random.Range(0, 3);
+            if (spellIndexEnemy == 0)
             {
                 Instantiate(launchObject, wandTopPosition.transform.position, Quaternion.identity);
                 Instantiate(shootEffectEnemy, wandTopPosition.transform.position, wandTopPosition.transform.rotation);
@@ -199,7 +199,7 @@ public class EnemyScript : MonoBehaviour
                 // attackSpellAudio needs at least three entries, one for each spell type.
                 attackSpellAudio[0].Play();
             }
-            if(random == 1)
+            if(spellIndexEnemy == 1)
             {
                 Instantiate(launchStunObject, wandTopPosition.transform.position, Quaternion.identity);
                 Instantiate(shootEffectEnemyStun, wandTopPosition.transform.position, wandTopPosition.transform.rotation);
@@ -208,7 +208,7 @@ public class EnemyScript : MonoBehaviour
             }
             // If the roll is shield while one is already up, nothing is cast. The timer was still
             // reset, so that turn is skipped at the current interval.
-            if(random == 2 && shieldBool == false)
+            if(spellIndexEnemy == 2 && shieldBool == false)
             {
                     StartCoroutine(StartShield());
                     timeBetweenBullets = attackTimeBetween * 1.5f;

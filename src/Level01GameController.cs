@@ -225,8 +225,8 @@ public class Level01GameController : MonoBehaviour
         if (modeSelected == 0)
         {
             buttonClickAudio.Play();
-            int CurrentSaveCheckpointLevelInt = PlayerPrefs.GetInt("CheckpointLevel");
-            switch (CurrentSaveCheckpointLevelInt)
+            int checkpointLevel = PlayerPrefs.GetInt("CheckpointLevel");
+            switch (checkpointLevel)
             {
                 case 0:
                     restartToLevelString = "Level01";
@@ -384,9 +384,9 @@ public class Level01GameController : MonoBehaviour
 
     public Transform PatrolPointManager()
     {
-        int RandomPatrolPoint = Random.Range(0, patrolPointsFromSpawnManager.Length);
+        int randomIndex = Random.Range(0, patrolPointsFromSpawnManager.Length);
 
-        return patrolPointsFromSpawnManager[RandomPatrolPoint];
+        return patrolPointsFromSpawnManager[randomIndex];
     }
 
 

@@ -233,9 +233,9 @@ public class Level02GameController : MonoBehaviour
 
     public Transform PatrolPointManager()
     {
-        int RandomPatrolPoint = Random.Range(0, patrolPointsFromSpawnManager.Length);
+        int randomIndex = Random.Range(0, patrolPointsFromSpawnManager.Length);
 
-        return patrolPointsFromSpawnManager[RandomPatrolPoint];
+        return patrolPointsFromSpawnManager[randomIndex];
     }
 
     private void RequestAd()

@@ -61,8 +61,8 @@ public class Level03GameController : MonoBehaviour
 
     void Start()
     {
-        GameObject playerController = GameObject.FindWithTag("Player");
-        wandController = playerController.GetComponent<WandController>();
+        GameObject playerObject = GameObject.FindWithTag("Player");
+        wandController = playerObject.GetComponent<WandController>();
         currentScore = 0;
         gameOver = false;
 

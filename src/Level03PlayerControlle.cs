@@ -56,10 +56,10 @@ public class Level03PlayerControlle : MonoBehaviour                 // This clas
 
 
         //for color change of obstacles
-        GameObject gameController2 = GameObject.FindWithTag("GameController"); // controller
-        if (gameController2 != null)
+        GameObject gameControllerObject = GameObject.FindWithTag("GameController"); // controller
+        if (gameControllerObject != null)
         {
-            gameController = gameController2.GetComponent<Level03GameController>();
+            gameController = gameControllerObject.GetComponent<Level03GameController>();
         }
 
         if (gameController == null)

@@ -9,18 +9,18 @@ public class ReverseNormals : MonoBehaviour
 {
     private void Start()
     {
-        MeshFilter component = (MeshFilter)base.GetComponent(typeof(MeshFilter));
-        if (component != null)
+        MeshFilter meshFilter = GetComponent<MeshFilter>();
+        if (meshFilter != null)
         {
             // Reading .mesh gives this object its own mesh copy, so other objects that share the
             // original mesh are unchanged.
-            Mesh mesh = component.mesh;
-            Vector3[] array = (Vector3[])mesh.normals.Clone();
-            for (int i = 0; i < array.Length; i++)
+            Mesh mesh = meshFilter.mesh;
+            Vector3[] normals = (Vector3[])mesh.normals.Clone();
+            for (int i = 0; i < normals.Length; i++)
             {
-                array[i] = -array[i];
+                normals[i] = -normals[i];
             }
-            mesh.normals = array;
+            mesh.normals = normals;
             for (int j = 0; j < mesh.subMeshCount; j++)
             {
                 int[] indices = mesh.GetTriangles(j);
@@ -28,14 +28,14 @@ public class ReverseNormals : MonoBehaviour
                 // (0,1,2) to (1,0,2), which flips the side that faces outward.
                 for (int k = 0; k < indices.Length; k += 3)
                 {
-                    int x = indices[k];
+                    int first = indices[k];
                     indices[k] = indices[k + 1];
-                    indices[k + 1] = x;
+                    indices[k + 1] = first;
                 }
                 mesh.SetTriangles(indices, j);
             }
         }
         // The collider gets the flipped mesh so collisions match the rendered inner surface.
-        GetComponent<MeshCollider>().sharedMesh = component.mesh;
+        GetComponent<MeshCollider>().sharedMesh = meshFilter.mesh;
     }
 }

@@ -202,11 +202,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         /// <summary>
         /// Called by the host when the component comes into a running scene or its object is
         /// activated again.
