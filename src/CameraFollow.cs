@@ -10,11 +10,10 @@ public class CameraFollow : MonoBehaviour
 
 	private void Update ()
 	{
-		float num = followSpeed * Time.deltaTime;
 		Vector3 position = this.transform.position;
 		// The lerp fraction is followSpeed times deltaTime. At 2 and 60 fps it is about 0.033, so
 		// about 3% of the gap closes each frame.
-		position.x = Mathf.Lerp(this.transform.position.x, this.player.transform.position.x, num);
+		position.x = Mathf.Lerp(this.transform.position.x, this.player.transform.position.x, followSpeed * Time.deltaTime);
 		this.transform.position = position;
 	}
 }

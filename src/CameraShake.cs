@@ -28,6 +28,5 @@ public class CameraShake : MonoBehaviour
 		}
 		// Restores the exact start position once the loop ends.
 		this.transform.localPosition = startPosCamera;
-		yield break;
 	}
 }

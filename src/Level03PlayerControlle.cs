@@ -138,8 +138,6 @@ public class Level03PlayerControlle : MonoBehaviour                 // This clas
         {
             for(int i = 0; i < Input.touchCount; i++)
             {
-                Input.GetTouch(i);
-
                 Vector2 touchPosition = Input.GetTouch(i).position;
                 double halfScreenWidth = Screen.width / 2;
 

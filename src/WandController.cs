@@ -191,8 +191,8 @@ public class WandController : MonoBehaviour
         // health point.
         if (other.CompareTag("EnemyAttackSpell"))
         {
-            GameObject hitInstance = Instantiate(hitEffect, wandTopPosition.transform.position, Quaternion.identity);
-            GameObject hearthInstance = Instantiate(hearthEffect, wandTopPosition.transform.position, Quaternion.identity);
+            Instantiate(hitEffect, wandTopPosition.transform.position, Quaternion.identity);
+            Instantiate(hearthEffect, wandTopPosition.transform.position, Quaternion.identity);
 
             StartCoroutine(cameraShake.ShakeCameraFromScript(0.1f, 0.1f));
 
@@ -205,8 +205,8 @@ public class WandController : MonoBehaviour
         {
             StopCoroutine("PlayerStun");
             StartCoroutine("PlayerStun");
-            GameObject hitInstanceStun = Instantiate(hitEffectStun, wandTopPosition.transform.position, Quaternion.identity);
-            GameObject hearthInstance = Instantiate(hearthEffect, wandTopPosition.transform.position, Quaternion.identity);
+            Instantiate(hitEffectStun, wandTopPosition.transform.position, Quaternion.identity);
+            Instantiate(hearthEffect, wandTopPosition.transform.position, Quaternion.identity);
 
             hitAudio.Play();
 
@@ -225,9 +225,9 @@ public class WandController : MonoBehaviour
             //### SWIPE RIGHT ### //STUN
             anim.SetTrigger("UpAnimTrigger");
             StartCoroutine(WaitStun());
-            GameObject localLaunchStun = Instantiate(launchStunObject, wandTopPosition.transform.position,
+            Instantiate(launchStunObject, wandTopPosition.transform.position,
                 Quaternion.identity);
-            GameObject swipeEffectRightInstance = Instantiate(swipeEffectRightElectro, wandTopPosition.transform.position, Quaternion.identity);
+            Instantiate(swipeEffectRightElectro, wandTopPosition.transform.position, Quaternion.identity);
         }
 
         // Down-right casts the same stun as right and shares stunBool with it.
@@ -236,9 +236,9 @@ public class WandController : MonoBehaviour
             //### SWIPE DOWN RIGHT ### //STUN
             anim.SetTrigger("UpAnimTrigger");
             StartCoroutine(WaitStun());
-            GameObject localLaunchStun = Instantiate(launchStunObject, wandTopPosition.transform.position,
+            Instantiate(launchStunObject, wandTopPosition.transform.position,
                 Quaternion.identity);
-            GameObject swipeEffectRightInstance = Instantiate(swipeEffectRightElectro, wandTopPosition.transform.position, Quaternion.identity);
+            Instantiate(swipeEffectRightElectro, wandTopPosition.transform.position, Quaternion.identity);
         }
 
         // Left and down-left both raise the shield. This effect spawns at
@@ -250,7 +250,7 @@ public class WandController : MonoBehaviour
             spellLeftAudio.Play();
             anim.SetTrigger("UpAnimTrigger");
             StartCoroutine(StartShield());
-            GameObject swipeEffectLeftInstance = Instantiate(swipeEffectLeftShield, shootFromPositionParticle.transform.position, shootFromPositionParticle.transform.rotation);
+            Instantiate(swipeEffectLeftShield, shootFromPositionParticle.transform.position, shootFromPositionParticle.transform.rotation);
         }
 
         if (SwipeManager.IsSwipingDownLeft() && !shieldBool)
@@ -259,7 +259,7 @@ public class WandController : MonoBehaviour
             spellLeftAudio.Play();
             anim.SetTrigger("UpAnimTrigger");
             StartCoroutine(StartShield());
-            GameObject swipeEffectLeftInstance = Instantiate(swipeEffectLeftShield, shootFromPositionParticle.transform.position, shootFromPositionParticle.transform.rotation);
+            Instantiate(swipeEffectLeftShield, shootFromPositionParticle.transform.position, shootFromPositionParticle.transform.rotation);
         }
 
         // Plain up always casts the laser attack. Up-left, up-right and down also fire
@@ -269,9 +269,9 @@ public class WandController : MonoBehaviour
             //### SWIPE UP ### //ATTACK
             anim.SetTrigger("UpAnimTrigger");
             StartCoroutine(WaitAttack());
-            GameObject localLaunch = Instantiate(launchObject, wandTopPosition.transform.position,
+            Instantiate(launchObject, wandTopPosition.transform.position,
                 Quaternion.identity);
-            GameObject swipeEffectUpInstance = Instantiate(swipeEffectUpFireLaser, wandTopPosition.transform.position, Quaternion.identity);
+            Instantiate(swipeEffectUpFireLaser, wandTopPosition.transform.position, Quaternion.identity);
         }
 
 
@@ -285,9 +285,9 @@ public class WandController : MonoBehaviour
                 //### SWIPE UP LEFT ### //ATTACK
                 anim.SetTrigger("UpAnimTrigger");
                 StartCoroutine(WaitAttack());
-                GameObject localLaunch = Instantiate(launchObject, wandTopPosition.transform.position,
+                Instantiate(launchObject, wandTopPosition.transform.position,
                     Quaternion.identity);
-                GameObject swipeEffectUpInstance = Instantiate(swipeEffectUpFireball, wandTopPosition.transform.position, Quaternion.identity);
+                Instantiate(swipeEffectUpFireball, wandTopPosition.transform.position, Quaternion.identity);
             }
 
             else if (!shieldBool)
@@ -296,7 +296,7 @@ public class WandController : MonoBehaviour
                 spellLeftAudio.Play();
                 anim.SetTrigger("UpAnimTrigger");
                 StartCoroutine(StartShield());
-                GameObject swipeEffectLeftInstance = Instantiate(swipeEffectLeftShield, shootFromPositionParticle.transform.position, shootFromPositionParticle.transform.rotation);
+                Instantiate(swipeEffectLeftShield, shootFromPositionParticle.transform.position, shootFromPositionParticle.transform.rotation);
             }
         }
 
@@ -309,9 +309,9 @@ public class WandController : MonoBehaviour
                 //### SWIPE UP RIGHT ### //ATTACK
                 anim.SetTrigger("UpAnimTrigger");
                 StartCoroutine(WaitAttack());
-                GameObject localLaunch = Instantiate(launchObject, wandTopPosition.transform.position,
+                Instantiate(launchObject, wandTopPosition.transform.position,
                     Quaternion.identity);
-                GameObject swipeEffectUpInstance = Instantiate(swipeEffectUpIce, wandTopPosition.transform.position, Quaternion.identity);
+                Instantiate(swipeEffectUpIce, wandTopPosition.transform.position, Quaternion.identity);
             }
 
             else if (!stunBool)
@@ -319,9 +319,9 @@ public class WandController : MonoBehaviour
                 //### SWIPE UP RIGHT ### //STUN
                 anim.SetTrigger("UpAnimTrigger");
                 StartCoroutine(WaitStun());
-                GameObject localLaunchStun = Instantiate(launchStunObject, wandTopPosition.transform.position,
+                Instantiate(launchStunObject, wandTopPosition.transform.position,
                     Quaternion.identity);
-                GameObject swipeEffectRightInstance = Instantiate(swipeEffectRightElectro, wandTopPosition.transform.position, Quaternion.identity);
+                Instantiate(swipeEffectRightElectro, wandTopPosition.transform.position, Quaternion.identity);
             }
         }
 
@@ -331,9 +331,9 @@ public class WandController : MonoBehaviour
             //### SWIPE DOWN ### //SPELL
             anim.SetTrigger("UpAnimTrigger");
             StartCoroutine(WaitAttack());
-            GameObject localLaunch = Instantiate(launchObject, wandTopPosition.transform.position,
+            Instantiate(launchObject, wandTopPosition.transform.position,
                 Quaternion.identity);
-            GameObject swipeEffectUpInstance = Instantiate(swipeEffectUpPosion, wandTopPosition.transform.position, Quaternion.identity);
+            Instantiate(swipeEffectUpPosion, wandTopPosition.transform.position, Quaternion.identity);
         }
     }
 
